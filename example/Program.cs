@@ -1,9 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
+using System.Threading.Tasks;
 using DynActsBLL;
+using OfferServiceBLL;
 using Shared.Common.Utilities.Interfaces;
 using Shared.Common.Utilities.Logging;
+using Shared.DataContracts.OfferServiceBLL.Models;
 using Shared.DataContracts.OfferServiceSDK.Context;
 
 namespace Example
@@ -13,14 +17,15 @@ namespace Example
     /// </summary>
     public static class Program
     {
-        private const String Usage = "Usage: autolaunch <offerId> <path>...";
+        private const String Usage = "Usage: autolaunch <offerId> <path>...\n"
+            + "       waitforcompletion <offerId> <timeout> <unit> <installer>";
 
         public static Int32 Main(String[] args)
         {
             ILogWriter logWriter = new LogWriter();
-            bool result;
+            String command = args.Length > 0 ? args[0] : String.Empty;
 
-            if (args.Length >= 3 && args[0] == "autolaunch")
+            if (command == "autolaunch" && args.Length >= 3)
             {
                 AutoLaunchOfferBlo autoLaunch = new AutoLaunchOfferBlo(logWriter, new TaskSchedulerHelper(), new UtilitiesHelper(), new IOExtensions(),
                     new ProcessHelper(), new EventController(logWriter), new DateTimeProvider(), new ThreadHelper(), new FileProvider());
@@ -28,7 +33,14 @@ namespace Example
                 {
                     Checks = new List<OfferActionCheck> { new OfferActionCheck { Values = args.Skip(2).ToList() } }
                 };
-                result = autoLaunch.Run(args[1], action);
+                Console.WriteLine("Result: " + autoLaunch.Run(args[1], action));
+            }
+            else if (command == "waitforcompletion" && args.Length == 5)
+            {
+                OfferInstallationService installationService = StartInstall(args[1], args[4]);
+                OfferInstallWaitForCompletionBlo wait = new OfferInstallWaitForCompletionBlo(installationService, new ThreadHelper(), new DateTimeConverter(), new EnumHelper());
+                Console.WriteLine("Result: " + wait.Run(args[1], new OfferActionDynamic { Value = args[2], Unit = args[3] }));
+                Console.WriteLine("Install task completed: " + installationService.GetOfferTasks[args[1]].IsCompleted);
             }
             else
             {
@@ -36,8 +48,27 @@ namespace Example
                 return 2;
             }
 
-            Console.WriteLine("Result: " + result);
             return 0;
+        }
+
+        /// <summary>
+        /// Registers the offer for installation and starts its install task, which runs the installer
+        /// to its end; the offer is installed when the installer exits with 0.
+        /// </summary>
+        private static OfferInstallationService StartInstall(String offerId, String installer)
+        {
+            OfferInstallationService installationService = new OfferInstallationService();
+            OfferInstallData installData = new OfferInstallData { OfferId = offerId, AllowToInstall = true };
+            installationService.GetOffersInstallData().Add(installData);
+            installationService.GetOfferTasks[offerId] = Task.Run(() =>
+            {
+                using (Process process = Process.Start(installer))
+                {
+                    process.WaitForExit();
+                    installData.IsInstalled = process.ExitCode == 0;
+                }
+            });
+            return installationService;
         }
     }
 }

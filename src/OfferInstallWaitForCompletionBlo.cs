@@ -65,8 +65,7 @@ namespace DynActsBLL
                 return false;
             }
 
-            // A null offerId skips the task lookup here and still passes validation.
-            if (offerId != null && !_offerInstallationService.GetOfferTasks.ContainsKey(offerId))
+            if (offerId == null || !_offerInstallationService.GetOfferTasks.ContainsKey(offerId))
             {
                 return false;
             }
