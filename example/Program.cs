@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using DynActsBLL;
 using OfferServiceBLL;
+using Shared.Common.Services;
 using Shared.Common.Utilities.Interfaces;
 using Shared.Common.Utilities.Logging;
 using Shared.DataContracts.OfferServiceBLL.Models;
@@ -18,7 +19,8 @@ namespace Example
     public static class Program
     {
         private const String Usage = "Usage: autolaunch <offerId> <path>...\n"
-            + "       waitforcompletion <offerId> <timeout> <unit> <installer>";
+            + "       waitforcompletion <offerId> <timeout> <unit> <installer>\n"
+            + "       carrierwait <offerId> <value> <unit> <installer>";
 
         public static Int32 Main(String[] args)
         {
@@ -41,6 +43,14 @@ namespace Example
                 OfferInstallWaitForCompletionBlo wait = new OfferInstallWaitForCompletionBlo(installationService, new ThreadHelper(), new DateTimeConverter(), new EnumHelper());
                 Console.WriteLine("Result: " + wait.Run(args[1], new OfferActionDynamic { Value = args[2], Unit = args[3] }));
                 Console.WriteLine("Install task completed: " + installationService.GetOfferTasks[args[1]].IsCompleted);
+            }
+            else if (command == "carrierwait" && args.Length == 5)
+            {
+                CarrierService carrierService = new CarrierService(new CarrierConfiguration { RuntimeInstallCommandLine = String.Empty });
+                CarrierWaitBeforeOfferCompleteLogic carrierWait = new CarrierWaitBeforeOfferCompleteLogic(logWriter, StartInstall(args[1], args[4]),
+                    new ThreadHelper(), carrierService, new DateTimeConverter(), new EnumHelper());
+                Console.WriteLine("Result: " + carrierWait.Run(args[1], new OfferActionDynamic { Value = args[2], Unit = args[3] }));
+                Console.WriteLine("RuntimeInstallCommandLine: " + carrierService.CarrierConfiguration.RuntimeInstallCommandLine);
             }
             else
             {
