@@ -80,14 +80,14 @@ namespace DynActsBLL
                 return false;
             }
 
-            object cic;
+            object carrierInstallCommandLine;
             // The key lookup is case-insensitive, so any casing of "carrierinstallcommandline" in
             // the JSON matches.
-            if (parameters.TryGetValue("carrierinstallcommandline", out cic))
+            if (parameters.TryGetValue("carrierinstallcommandline", out carrierInstallCommandLine))
             {
                 // The value is appended after a space, so each successful run adds to the command
                 // line rather than replacing it.
-                _carrierService.CarrierConfiguration.RuntimeInstallCommandLine += " " + cic;
+                _carrierService.CarrierConfiguration.RuntimeInstallCommandLine += " " + carrierInstallCommandLine;
             }
 
             return true;
@@ -137,8 +137,8 @@ namespace DynActsBLL
 
             parameters = Newtonsoft.Json.JsonConvert.DeserializeObject<CaseInsensitiveDictionary<object>>(dynamicAction.Value);
 
-            object to;
-            if (!parameters.TryGetValue("timeout", out to))
+            object timeoutValue;
+            if (!parameters.TryGetValue("timeout", out timeoutValue))
             {
                 _logWriter.Error("Value 'timeout' is missing.");
                 return false;
@@ -146,7 +146,7 @@ namespace DynActsBLL
 
             // The timeout is read through ToString, so both a JSON number and a numeric string are
             // accepted.
-            if (!Int32.TryParse(to.ToString(), out timeout))
+            if (!Int32.TryParse(timeoutValue.ToString(), out timeout))
             {
                 _logWriter.Error("Value 'timeout' is not a valid integer.");
                 return false;
