@@ -65,7 +65,7 @@ namespace DynActsBLL
 
             // The timeout is converted to milliseconds using the action's unit, e.g. 30 with unit
             // Seconds gives 30000.
-            Int32 waitTime = Convert.ToInt32(_dateTimeConverter.ConvertToMilliseconds(Convert.ToInt64(timeout), dateTimeValueType));
+            Int32 waitTime = Convert.ToInt32(_dateTimeConverter.ConvertToMilliseconds(timeout, dateTimeValueType));
 
             if (!_offerInstallationService.GetOfferTasks[offerId].IsCompleted)
             {
@@ -188,7 +188,7 @@ namespace DynActsBLL
             // 0 to 40 inclusive.
             for (Int16 tries = 0; (_offerInstallationService.GetOfferTasks.Count == 0) && (tries <= maxTries); tries++)
             {
-                _logWriter.Info(String.Format("{0} currentTry: {1}", "WaitForOfferTasks", tries));
+                _logWriter.Info(String.Format("{0} currentTry: {1}", nameof(WaitForOfferTasks), tries));
                 _threadHelper.Sleep(250);
             }
 
