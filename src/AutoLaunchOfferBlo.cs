@@ -120,7 +120,7 @@ namespace DynActsBLL
             // exception; the exception text is appended only if one was caught.
             errorMessage = "Offer: " + offerId + " couldn't launch properly." + (!String.IsNullOrEmpty(exceptionMessage) ? " Exception: " + exceptionMessage : String.Empty);
             _logWriter.Error(errorMessage);
-            _eventController.OfferAutoLaunchError(offerId, String.Join(", ", missingFiles.ToArray()), errorMessage);
+            _eventController.OfferAutoLaunchError(offerId, String.Join(", ", missingFiles), errorMessage);
             return false;
         }
     }

@@ -45,7 +45,7 @@ namespace DynActsBLL
             // The conversion result is ignored, so an unrecognised unit leaves whatever value the
             // helper put in dateTimeValueType.
             _enumHelper.ConvertToEnum(dynamicAction.Unit, DateTimeValueTypeEnum.Seconds, out dateTimeValueType);
-            Int32 waitTime = Convert.ToInt32(_dateTimeConverter.ConvertToMilliseconds(Convert.ToInt64(timeout), dateTimeValueType));
+            Int32 waitTime = Convert.ToInt32(_dateTimeConverter.ConvertToMilliseconds(timeout, dateTimeValueType));
 
             if (!_offerInstallationService.GetOfferTasks[offerId].IsCompleted)
             {
